@@ -1,5 +1,5 @@
 /*
- * SQL Server Compact 4.0 の代替品 (stand-in): SqlCeCommand と SqlCeDataReader。
+ * SQL Server Compact 4.0 の代替品 (stand-in): SqlCeCommand、SqlCeParameterCollection、SqlCeDataReader。
  * 処理は Mono.Data.Sqlite の SqliteCommand に任せます。パラメーターはプログラムが書くとおり @ 付きの名前で、
  * SQLite もそのまま受け付けます。CommandTimeout は SQL Server Compact と同じく 0 だけを受け付けます。
  */
@@ -31,9 +31,9 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>パラメーター</summary>
-        public new SqliteParameterCollection Parameters
+        public new SqlCeParameterCollection Parameters
         {
-            get { return _command.Parameters; }
+            get { return new SqlCeParameterCollection(_command.Parameters); }
         }
 
         /// <summary>SQL</summary>
@@ -167,6 +167,34 @@ namespace System.Data.SqlServerCe
                 _command.Dispose();
             }
             base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>
+    /// SQL Server Compact のパラメーター一覧
+    /// </summary>
+    public sealed class SqlCeParameterCollection
+    {
+        /// <summary>処理を任せる SQLite のパラメーター一覧</summary>
+        private readonly SqliteParameterCollection _parameters;
+
+        /// <summary>
+        /// SQLite のパラメーター一覧を包みます。
+        /// </summary>
+        internal SqlCeParameterCollection(SqliteParameterCollection parameters)
+        {
+            _parameters = parameters;
+        }
+
+        /// <summary>
+        /// 名前と値を指定してパラメーターを追加します。
+        /// </summary>
+        /// <param name="parameterName">パラメーター名 (@ 付き)</param>
+        /// <param name="value">値</param>
+        /// <returns>追加したパラメーター</returns>
+        public DbParameter AddWithValue(string parameterName, object value)
+        {
+            return _parameters.AddWithValue(parameterName, value);
         }
     }
 
