@@ -1,3 +1,5 @@
+[assembly: System.Data.Objects.DataClasses.EdmSchemaAttribute()]
+
 namespace FaxReply.App_Data
 {
     using System;

@@ -6,7 +6,6 @@
  * classes print their dotted view names. TABLE_CATALOG, TABLE_SCHEMA and TABLE_NAME sit in one
  * abstract base because both views carry them.
  */
-using FaxReply.Workfolder;
 
 namespace FaxReply.Configuration
 {

@@ -148,7 +148,7 @@ namespace FaxReply.UI
                 return false;
             }
 
-            string[] insert_file = Directory.GetFiles(CommonLib.Utility.CorrectFolderPath(FaxReply.App_Code.Constant.PATH_DEFAULT_PIC_FOLDER), string.Format("*.{0}", ImageType.bmp.ToString().ToLower()));
+            string[] insert_file = Directory.GetFiles(CommonLib.Utility.CorrectFolderPath(FaxReply.App_Code.Constant.PATH_DEFAULT_PIC_FOLDER), string.Format("*.{0}", ImageType.tif.ToString().ToLower()));
 
             if (insert_file.Length > 0)
             {
