@@ -230,5 +230,13 @@ namespace System.Data.SqlServerCe
         {
             return _reader.Read();
         }
+
+        /// <summary>
+        /// 閉じます。
+        /// </summary>
+        public void Close()
+        {
+            _reader.Close();
+        }
     }
 }

@@ -78,6 +78,22 @@ namespace FaxReply.Tests
         }
 
         [Fact]
+        public void ReadTable_FailingWithCallersCommand_LeavesCallersTransactionOpen()
+        {
+            ProgramDomain.Run(() =>
+            {
+                InsertPages("a.tif");
+                IDbCommand cmd = DataAccess.OpenCommand(true);
+
+                Assert.ThrowsAny<Exception>(() => DataAccess.ReadTable("SELECT NO_SUCH_COLUMN FROM WRK_RECEIVESHEET", cmd));
+
+                Assert.Equal(1, DataAccess.ExecuteSql("DELETE FROM WRK_RECEIVESHEET", cmd));
+                DataAccess.CloseCommand(cmd, true);
+                Assert.Equal(0, DataUtility.GetCountAll(Table));
+            });
+        }
+
+        [Fact]
         public void CountMaxUpdateAll_AndIndicatedValue()
         {
             ProgramDomain.Run(() =>

@@ -29,13 +29,13 @@ namespace FaxReply.App_Data
         public FaxReplyEntities(string connectionString)
             : base(connectionString, "FaxReplyEntities")
         {
-            OnContextCreated();
+            // 呼び出し元が指定した接続文字列をそのまま使います。
         }
 
         public FaxReplyEntities(EntityConnection connection)
             : base(connection, "FaxReplyEntities")
         {
-            OnContextCreated();
+            // 呼び出し元が指定した接続をそのまま使います。
         }
         
         public ObjectQuery<WRK_RECEIVESHEET> WRK_RECEIVESHEET

@@ -78,7 +78,8 @@ namespace FaxReply.Configuration
             lock (this.lockObject)
             {
                 //必要なファイルがフォルダ内に見つからなければ....
-                if (false == System.IO.File.Exists(ConfigConstant.RESOURCES_PATH + this.wordingFileName))
+                if (false == System.IO.File.Exists(
+                    string.Format(ConfigConstant.RESOURCES_PATH, Configurator.App.Language.Data) + this.wordingFileName))
                 {
                     //処理を抜ける。
                     return false;

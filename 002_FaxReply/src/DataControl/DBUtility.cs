@@ -857,11 +857,16 @@ namespace FaxReply.DataControl
 
                 ent.SaveChanges();
             }
-            catch
+            catch (InvalidOperationException)
             {
                 dbmtx.ReleaseMutex();
                 readyForAdded = true;
                 return AddPageSheet(target_sheet);
+            }
+            catch (Exception exp)
+            {
+                ApplicationTrace.Write(TraceEventType.Critical, exp);
+                return false;
             }
             finally
             {
@@ -909,6 +914,7 @@ namespace FaxReply.DataControl
                 dbmtx.WaitOne();
 
                 var sheetList = from x in ent.WRK_RECEIVESHEET
+                                orderby x.PAGE_NO
                                 where x.IS_ENABLE == 1
                                 select x;
 
@@ -946,6 +952,7 @@ namespace FaxReply.DataControl
                 dbmtx.WaitOne();
 
                 var imgs = from x in ent.WRK_RECEIVESHEET
+                           orderby x.PAGE_NO
                            where x.IS_ENABLE == 1
                            select x;
 
@@ -1274,6 +1281,7 @@ namespace FaxReply.DataControl
                     }
                 }
 
+                ent.SaveChanges();
                 return sizeList;
             }
             catch (Exception exp)

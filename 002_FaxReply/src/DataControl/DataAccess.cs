@@ -400,7 +400,10 @@ namespace FaxReply.DataControl
             }
             catch
             {
-                CloseCommand(cmd, false);
+                if (cmdIn == null)
+                {
+                    CloseCommand(cmd, false);
+                }
                 throw;
             }
         }
@@ -453,6 +456,9 @@ namespace FaxReply.DataControl
                     {
                         val = dr[rowName].ToString();
                     }
+
+                    dr.Close();
+                    sqlCmd.Dispose();
 
                     sqlConnection.Close();
                 }

@@ -28,8 +28,10 @@ namespace FaxReply.ImageProcessing
                 return false;
             }
             byte[] image = new byte[target_width * target_height * 4];
+            GCHandle pinned = GCHandle.Alloc(image, GCHandleType.Pinned);
             IntPtr pimage = Marshal.UnsafeAddrOfPinnedArrayElement(image, 0);
             Win32API.FillMemory(pimage, (UInt32)(target_width * target_height * 4), 255);
+            pinned.Free();
             int width = target_width;
             int height = target_height;
             double xDpi = (double)Math.Ceiling((double)taget_dpi_x);
@@ -39,11 +41,17 @@ namespace FaxReply.ImageProcessing
             BitmapSource source = BitmapSource.Create(width, height, xDpi, yDpi, format, null, image, rawStride);
             BitmapFrame frame = BitmapFrame.Create(source);
             FileStream stream = new FileStream(image_path, FileMode.Create);
-            BmpBitmapEncoder encoder = new BmpBitmapEncoder();
-            encoder.Frames.Add(frame);
-            encoder.Save(stream);
-            stream.Close();
-            stream.Dispose();
+            try
+            {
+                BmpBitmapEncoder encoder = new BmpBitmapEncoder();
+                encoder.Frames.Add(frame);
+                encoder.Save(stream);
+            }
+            finally
+            {
+                stream.Close();
+                stream.Dispose();
+            }
             return true;
         }
     }

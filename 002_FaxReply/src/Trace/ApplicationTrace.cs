@@ -54,11 +54,14 @@ namespace FaxReply.Trace
         /// </summary>
         public static void Close()
         {
-            if (traceSrc != null)
+            lock (lockObject)
             {
-                traceSrc.Flush();
-                traceSrc.Close();
-                traceSrc = null;
+                if (traceSrc != null)
+                {
+                    traceSrc.Flush();
+                    traceSrc.Close();
+                    traceSrc = null;
+                }
             }
         }
 

@@ -478,8 +478,8 @@ namespace FaxReply.UI
         private void RaiseAppCliticalErrorEvent()
         {
             FaxReply.UI.App_Code.AppCriticalErrorEventArgs args = new FaxReply.UI.App_Code.AppCriticalErrorEventArgs(WindowMain.AppCriticalErrorEvent, FaxReply.App_Code.CriticalError.ID.SystemError);
-            // イベント発生
-            RaiseEvent(args);
+            // イベント発生 (InitializeDB はリサイズのスレッドからも呼ばれるため、UI スレッドで発生させる)
+            this.Dispatcher.Invoke((Action)(() => RaiseEvent(args)));
         }
 
         // アプリCriticalErrorイベント処理
