@@ -224,6 +224,7 @@ namespace WPFControlLib
             {
                 //描画する
                 string imgStrKey = null;
+                string language = Utility.IsNullOrEmptyWithTrim(TargetLanguage) ? "ja-JP" : TargetLanguage;
                 StreamResourceInfo imgStream;
                 switch (image)
                 {
@@ -234,19 +235,19 @@ namespace WPFControlLib
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Center;
                         break;
                     case DialogImage.Information:
-                        imgStrKey = String.Format(_RESKEY_MSGDLG_INFO_IMG, TargetLanguage);
+                        imgStrKey = String.Format(_RESKEY_MSGDLG_INFO_IMG, language);
                         this.TxtTitle.Background = this.ResourceDictionary[_RESKEY_MSGDLG_BRUSH_INFO] as Brush;
                         this.ImageDialog.Visibility = Visibility.Visible;
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Right;
                         break;
                     case DialogImage.Warning:
-                        imgStrKey = String.Format(_RESKEY_MSGDLG_WARNING_IMG, TargetLanguage);
+                        imgStrKey = String.Format(_RESKEY_MSGDLG_WARNING_IMG, language);
                         this.TxtTitle.Background = this.ResourceDictionary[_RESKEY_MSGDLG_BRUSH_WARNING] as Brush;
                         this.ImageDialog.Visibility = Visibility.Visible;
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Right;
                         break;
                     case DialogImage.Error:
-                        imgStrKey = String.Format(_RESKEY_MSGDLG_ERROR_IMG, TargetLanguage);
+                        imgStrKey = String.Format(_RESKEY_MSGDLG_ERROR_IMG, language);
                         this.TxtTitle.Background = this.ResourceDictionary[_RESKEY_MSGDLG_BRUSH_ERROR] as Brush;
                         this.ImageDialog.Visibility = Visibility.Visible;
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Right;
@@ -258,7 +259,11 @@ namespace WPFControlLib
                     imgStream = Application.GetResourceStream(new System.Uri(imgStrKey, UriKind.Absolute));
 
                     this.ImageDialog.Source = (imgStream != null) ?
-                                            BitmapFrame.Create(imgStream.Stream).Decoder.Frames[0] : null;
+                                            BitmapFrame.Create(imgStream.Stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad).Decoder.Frames[0] : null;
+                    if (imgStream != null)
+                    {
+                        imgStream.Stream.Dispose();
+                    }
                 }
             }
         }
@@ -316,8 +321,8 @@ namespace WPFControlLib
                 case Key.C:
                     //Ctrl+Shift+Cが押下されたら...
 
-                    if ((Keyboard.IsKeyDown(Key.LeftShift) && Keyboard.IsKeyDown(Key.LeftCtrl))
-                        || ((Keyboard.IsKeyDown(Key.RightShift) && Keyboard.IsKeyDown(Key.RightCtrl))))
+                    if ((Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
+                        && (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl)))
                     {
                         if (this.ResourceDictionary != null)
                         {

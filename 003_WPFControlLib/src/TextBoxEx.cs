@@ -75,6 +75,7 @@ namespace WPFControlLib
             {
                 if (_isInputProcessing)
                 {
+                    base.OnPropertyChanged(e);
                     return;
                 }
 
@@ -389,10 +390,10 @@ namespace WPFControlLib
                     SelectionLength = 0;
 
                     BindingExpression be = GetBindingExpression(TextProperty);
-                    if (be != null)
+                    if (be != null && be.DataItem != null)
                     {
                         PropertyInfo pi = be.DataItem.GetType().GetProperty(be.ParentBinding.Path.Path);
-                        if (pi != null)
+                        if (pi != null && pi.PropertyType == typeof(string))
                         {
                             string expVal = pi.GetValue(be.DataItem, null) as string;
                             if (!newText.Equals(expVal))

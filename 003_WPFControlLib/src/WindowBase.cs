@@ -218,24 +218,24 @@ namespace WPFControlLib
                     case WMSZ_LEFT:
                     case WMSZ_RIGHT:
                         //左・右 ドラック時は下に伸ばす フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * Width / widthRatio);
+                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
                         break;
                     case WMSZ_TOP:
                     case WMSZ_BOTTOM:
                         //上・下 ドラック時は右に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Right = rc.Left + (int)(widthRatio * Height / heightRatio);
+                        rc.Right = rc.Left + (int)(widthRatio * (rc.Bottom - rc.Top) / heightRatio);
                         break;
                     case 8://右下　ドラック時は下に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * Width / widthRatio);
+                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
                         break;
                     case 7://左下　ドラック時は下に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * Width / widthRatio);
+                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
                         break;
                     case 4://左上　ドラック時は左に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Left = rc.Right - (int)(widthRatio * Height / heightRatio);
+                        rc.Left = rc.Right - (int)(widthRatio * (rc.Bottom - rc.Top) / heightRatio);
                         break;
                     case 5://右上　ドラック時は下に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * Width / widthRatio);
+                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
                         break;
                 }
                 // 変更した値を反映
