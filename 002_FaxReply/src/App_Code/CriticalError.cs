@@ -82,25 +82,25 @@ namespace FaxReply.App_Code
                 case ID.SystemError:
                     // Each case pairs a caption ID with a message ID; SystemError, for example,
                     // asks for MSG00000 as the caption and MSG00001 as the message.
-                    this.GetCriticalErrorWording("MSG00000", "MSG00001", ref caption, ref message);
+                    this.GetCriticalErrorWording(WordingID.MSG_ERR_SYS, WordingID.MSG_ERR_RESTART_APPLICATION, ref caption, ref message);
                     break;
 
                 case ID.NotExistIndicatedDocument:
-                    this.GetCriticalErrorWording("MSG03013", "MSG03002", ref caption, ref message);
+                    this.GetCriticalErrorWording(WordingID.MSG_ERR_NOT_EXIST_INDICATED_DOCUMET, WordingID.MSG_ERR_FAILED_TO_DOWNLOAD, ref caption, ref message);
                     break;
 
                 case ID.CommunicationError:
-                    this.GetCriticalErrorWording("MSG04002", "MSG03014", ref caption, ref message);
+                    this.GetCriticalErrorWording(WordingID.MSG_DLG_TITLE_DOWNLOAD_ERROR, WordingID.MSG_ERR_COMMUNICATION, ref caption, ref message);
                     break;
 
                 case ID.FailedToReadWordingFile:
                     // No caption ID is given here, so caption keeps the caller's value and only
                     // message is replaced.
-                    this.GetCriticalErrorWording("", "MSG03011", ref caption, ref message);
+                    this.GetCriticalErrorWording("", WordingID.MSG_ERR_CAN_NOT_READ_WORDING_FILE, ref caption, ref message);
                     break;
 
                 case ID.ApplicationDupulication:
-                    this.GetCriticalErrorWording("", "MSG03010", ref caption, ref message);
+                    this.GetCriticalErrorWording("", WordingID.MSG_ERR_APP_DUPLICATION, ref caption, ref message);
                     break;
             }
 

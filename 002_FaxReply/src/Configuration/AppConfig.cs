@@ -138,8 +138,8 @@ namespace FaxReply.Configuration {
 
                 bool rs = false;
 
-                using(var ds = new DataSet("FaxReply")) {
-                    using(var dt = new DataTable("Settings")) {
+                using(var ds = new DataSet(ConfigConstant.APP_CONFIG_DATASETNAME)) {
+                    using(var dt = new DataTable(ConfigConstant.APP_CONFIG_TABLENAME)) {
                         ConfigUtility.CreateSchemaByDataField(dt, this, this.GetType(), MappingType.Element);
                         dt.Clear();
                         ds.Tables.Clear();
@@ -170,9 +170,9 @@ namespace FaxReply.Configuration {
 
                 bool rs = false;
 
-                using(var ds = new DataSet("FaxReply")) {
+                using(var ds = new DataSet(ConfigConstant.APP_CONFIG_DATASETNAME)) {
                     ds.Tables.Clear();
-                    using(var dt = new DataTable("Settings")) {
+                    using(var dt = new DataTable(ConfigConstant.APP_CONFIG_TABLENAME)) {
                         ConfigUtility.CreateSchemaByDataField(dt, this, this.GetType(), MappingType.Element);
                         ds.Tables.Add(dt);
                         rs = this.WriteXml(ds, ConfigConstant.APP_CONFIG_PATH + ConfigConstant.APP_CONFIG_NAME);

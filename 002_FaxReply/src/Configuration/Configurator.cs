@@ -1,3 +1,6 @@
+using FaxReply.App_Code;
+using FaxReply.Configuration.App_Code;
+
 namespace FaxReply.Configuration {
 
     /// <summary>
@@ -18,7 +21,7 @@ namespace FaxReply.Configuration {
         /// <summary>
         /// ワーディング設定
         /// </summary>
-        private static WordingConfig wording = new WordingConfig("Wording.xml");
+        private static WordingConfig wording = new WordingConfig(ConfigConstant.WORDING_FILE_NAME_UI);
 
         /// <summary>
         /// DB設定
@@ -59,9 +62,9 @@ namespace FaxReply.Configuration {
             if(!Wording.Load()) return LoadError.FailedToReadWordingFile;
             //初回設定保存のみ定型文にワーディング設定
             if(!isExistAppConf && appConfSave) {
-                App.Formal1.Data = Wording.GetWording("FT00001");
-                App.Formal2.Data = Wording.GetWording("FT00002");
-                string w = Wording.GetWording("FT00003");
+                App.Formal1.Data = Wording.GetWording(WordingID.MSG_FT_CONFIRMED);
+                App.Formal2.Data = Wording.GetWording(WordingID.MSG_FT_RECEIVED);
+                string w = Wording.GetWording(WordingID.MSG_FT_BASE);
                 App.Formal3.Data = string.Format(w, 3);
                 App.Formal4.Data = string.Format(w, 4);
                 App.Formal5.Data = string.Format(w, 5);

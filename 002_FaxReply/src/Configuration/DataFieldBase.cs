@@ -8,7 +8,7 @@ namespace FaxReply.Configuration {
         /// <summary>
         /// フィールド名
         /// </summary>
-        [FieldInformation("Name")]
+        [FieldInformation(ConfigConstant.FI_DATA_FIELD_BASE_NAME)]
         private string _name;
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace FaxReply.Configuration {
         /// <summary>
         /// 値の格納変数
         /// </summary>
-        [ FieldInformation("Data")]
+        [ FieldInformation(ConfigConstant.FI_DATA_FIELD_BASE_DATA)]
         private T _data = default(T);
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace FaxReply.Configuration {
 
 
         public DataFieldBase() {
-            ConfigUtility.SetNameField(this, typeof(DataFieldBase<T>), "Name");
+            ConfigUtility.SetNameField(this, typeof(DataFieldBase<T>), ConfigConstant.FI_DATA_FIELD_BASE_NAME);
         }
     }
 }

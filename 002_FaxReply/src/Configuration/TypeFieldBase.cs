@@ -10,18 +10,18 @@ namespace FaxReply.Configuration
 {
     public abstract class TypeFieldBase<T>
     {
-        [FieldInformation("Name")]
+        [FieldInformation(ConfigConstant.FI_TYPE_FIELD_BASE_NAME)]
         private String _name;
         public String Name { get { return this._name; } }
 
-        [FieldInformation("Type")]
+        [FieldInformation(ConfigConstant.FI_TYPE_FIELD_BASE_TYPE)]
         private Type _type = typeof(T);
 
         public TypeFieldBase()
         {
             // TypeFieldBase<T> is passed here because DeclaredOnly lookups find _name only on the
             // class that declares it.
-            ConfigUtility.SetNameField(this, typeof(TypeFieldBase<T>), "Name");
+            ConfigUtility.SetNameField(this, typeof(TypeFieldBase<T>), ConfigConstant.FI_TYPE_FIELD_BASE_NAME);
         }
     }
 }

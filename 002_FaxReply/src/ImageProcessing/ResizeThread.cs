@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using CommonLib;
+using FaxReply.App_Code;
 using FaxReply.App_Data;
 using FaxReply.Trace;
 using WPFCommonLib;
@@ -89,7 +90,7 @@ namespace FaxReply.ImageProcessing
 
             ReceiveSheet.THUMB_PATH = CommonLib.Utility.CorrectFolderPath(_saveDir) +
                                       Path.ChangeExtension(
-                                          string.Format("DownloadDoc-{0:D3}s", ReceiveSheet.PAGE_NO - 1),
+                                          string.Format(Constant._SAVEFILE_FORMAT, ReceiveSheet.PAGE_NO - 1),
                                           ImageType.Png.ToString().ToLower());
 
             // 外部ファイルからイメージを読み込む。

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.VisualBasic.Logging;
 using FaxReply.App_Code;
+using FaxReply.Trace.App_Code;
 
 
 namespace FaxReply.Trace
@@ -71,7 +72,7 @@ namespace FaxReply.Trace
         /// <param name="methodBase">関数名</param>
         public static void StartFunction(MethodBase methodBase)
         {
-            ApplicationTrace.Write(0, TraceEventType.Information, "(START_FUNC)", "@Func Name-> " + methodBase.Name, "@Class Name-> " + methodBase.DeclaringType.ToString());
+            ApplicationTrace.Write(0, TraceEventType.Information, TraceConstant.START_FUNC_SIGNAL, TraceConstant.FUNC_NAME_CAPTION + methodBase.Name, TraceConstant.CLASS_NAME_CAPTION + methodBase.DeclaringType.ToString());
         }
 
         /// <summary>
@@ -80,7 +81,7 @@ namespace FaxReply.Trace
         /// <param name="methodBase">関数名</param>
         public static void EndFunction(MethodBase methodBase)
         {
-            ApplicationTrace.Write(0, TraceEventType.Information, "(END_FUNC)", "@Func Name-> " + methodBase.Name, "@Class Name-> " + methodBase.DeclaringType.ToString());
+            ApplicationTrace.Write(0, TraceEventType.Information, TraceConstant.END_FUNC_SIGNAL, TraceConstant.FUNC_NAME_CAPTION + methodBase.Name, TraceConstant.CLASS_NAME_CAPTION + methodBase.DeclaringType.ToString());
         }
 
         /// <summary>
@@ -90,7 +91,7 @@ namespace FaxReply.Trace
         /// <param name="free">メッセージ(nullの場合は出力なし)</param>
         public static void WriteAbnormalArgs(string functionName, string free)
         {
-            ApplicationTrace.Write(0, TraceEventType.Critical, "Abnormal Function Args " + functionName + " " + free);
+            ApplicationTrace.Write(0, TraceEventType.Critical, TraceConstant.ABNORMAL_ARGUMENT + " " + functionName + " " + free);
         }
 
         /// <summary>
@@ -152,7 +153,7 @@ namespace FaxReply.Trace
                 {
                     //日時追加処理
                     List<object> logDataList = logData.ToList();
-                    logDataList.Insert(0, "[" + System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff") + "]");
+                    logDataList.Insert(0, "[" + System.DateTime.Now.ToString(TraceConstant.TRACE_DATETIME_FORMAT) + "]");
 
                     //常に全てのメッセージを出力されるように設定しなおす
                     traceSrc.Switch.Level = SourceLevels.All;
@@ -187,9 +188,7 @@ namespace FaxReply.Trace
 
             foreach (TraceListener listener in traceSrc.Listeners)
             {
-                listener.WriteLine("\r\n#############################################################" +
-                                    " 【 B e g i n   T r a c e 】 " +
-                                    "#############################################################\r\n");
+                listener.WriteLine(TraceConstant.FIRST_SIGNAL);
             }
 
             isFirstTime = false;
@@ -205,13 +204,13 @@ namespace FaxReply.Trace
             TraceSource traceSource = new TraceSource(Constant.ASSEMBLY_NAME);
 
             //リストからFileLogTraceListenerを抽出し、LINQで回す。
-            IEnumerable<FileLogTraceListener> loogTraceListeners = traceSource.Listeners.Cast<TraceListener>()
+            IEnumerable<FileLogTraceListener> logTraceListeners = traceSource.Listeners.Cast<TraceListener>()
                 .Where(listener => listener is FileLogTraceListener)
                     .Select(listener => listener as FileLogTraceListener);
-            foreach (FileLogTraceListener fileLogTrace in loogTraceListeners)
+            foreach (FileLogTraceListener fileLogTrace in logTraceListeners)
             {
                 //ファイルローテーションを試行する
-                fileLogTrace.MaxFileSize = 524288;
+                fileLogTrace.MaxFileSize = Constant.DEFAULT_LOG_MAX_SIZE;
                 if (!RenameLogFile(fileLogTrace.CustomLocation, fileLogTrace.BaseFileName, ".log"))
                 {
                     return null;
@@ -244,10 +243,10 @@ namespace FaxReply.Trace
             {
                 files = Directory.GetFiles(location, baseName + "*" + extention);
 
-                if (files != null && files.Count() > 5)
+                if (files != null && files.Count() > Constant.DEFAULT_LOG_FILE_MAX_NUM)
                 {
                     int cnt = 0;
-                    int deleteNum = files.Count() - 5;
+                    int deleteNum = files.Count() - Constant.DEFAULT_LOG_FILE_MAX_NUM;
                     if (deleteNum <= 0)
                     {
                         return true;
@@ -307,7 +306,7 @@ namespace FaxReply.Trace
                         return false;
                     }
 
-                    if (fs.Length > 519168)
+                    if (fs.Length > Constant.DEFAULT_LOG_RENAME_SIZE)
                     {
                         //　ファイルが開けて、既定のサイズを超えていた場合、リネームを行います。
                         fs.Close();

@@ -11,12 +11,15 @@ using CommonLib;
 using WPFCommonLib;
 using System.Threading;
 
+using FaxReply.App_Code;
 using FaxReply.App_Data;
 using FaxReply.DataControl;
 using FaxReply.UI.Controls;
 using FaxReply.UI.App_Code;
 using FaxReply.UI.Controls.Dialogs;
 using FaxReply.Configuration;
+using FaxReply.Configuration.App_Code;
+using FaxReply.Trace.App_Code;
 
 namespace FaxReply.UI
 {
@@ -98,7 +101,7 @@ namespace FaxReply.UI
 
         private void MenuOptionHelp_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.Forms.Help.ShowHelp(null, "Help\\FaxReplyHelp.chm");
+            System.Windows.Forms.Help.ShowHelp(null, ConfigConstant.HELP_FILE_NAME);
         }
         #endregion
 
@@ -110,7 +113,7 @@ namespace FaxReply.UI
             {
                 pd = new ProgressDialog(2);
                 pd.Owner = this;
-                pd.ShowStartUpWaiting(Configurator.Wording.GetWording("MSG01002"));
+                pd.ShowStartUpWaiting(Configurator.Wording.GetWording(WordingID.MSG_INFO_WAIT_A_MOMENT));
             }), System.Windows.Threading.DispatcherPriority.Input);
         }
 
@@ -139,7 +142,7 @@ namespace FaxReply.UI
 
             try
             {
-                File.Copy(document_path, FaxReply.App_Code.Constant.PATH_DEFAULT_PIC_FOLDER + "\\DownloadDoc.tif", true);              
+                File.Copy(document_path, FaxReply.App_Code.Constant.PATH_DEFAULT_PIC_FOLDER + "\\" + FaxReply.App_Code.Constant.DEFAULT_DOWNLOAD_FILE_NAME, true);              
             }
             catch (Exception ex)
             {
@@ -157,7 +160,7 @@ namespace FaxReply.UI
 
             if (insert_file.Length <= 0 || insert_file[0].Length <= 0)
             {
-                Trace.ApplicationTrace.Write("Failed to search download document");
+                Trace.ApplicationTrace.Write(TraceConstant.FAILED_TO_SEARCH_DOWNLOAD_DOCUMENT);
                 this.RaiseAppCliticalErrorEvent();
                 return false;
             }
@@ -174,7 +177,7 @@ namespace FaxReply.UI
         private void InitControls()
         {
             // タイトル設定
-            this.Title = Configurator.Wording.GetWording("TL00000");
+            this.Title = Configurator.Wording.GetWording(WordingID.TL_APP_TITLE);
 
             // 文言設定
             SetWording();
@@ -211,9 +214,9 @@ namespace FaxReply.UI
             // Get Command Line Args
             args = Environment.GetCommandLineArgs();
 
-            if (args == null || args.Length != 2)
+            if (args == null || args.Length != FaxReply.App_Code.Constant.DEFAULT_APP_ARGS_NUM)
             {
-                Trace.ApplicationTrace.Write(System.Diagnostics.TraceEventType.Critical, "Abnormal Command Line Args");
+                Trace.ApplicationTrace.Write(System.Diagnostics.TraceEventType.Critical, TraceConstant.ABNORMAL_COMMAND_LINE_ARGS);
                 this.RaiseAppCriticalErrorEvent(FaxReply.App_Code.CriticalError.ID.SystemError);
                 return false;
             }
@@ -334,7 +337,7 @@ namespace FaxReply.UI
             {
                 this.Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    Trace.ApplicationTrace.Write("Failed to initialize DB");
+                    Trace.ApplicationTrace.Write(TraceConstant.FAILED_TO_INITIALIZE_DB);
                     this.RaiseAppCliticalErrorEvent();
                 }), DispatcherPriority.Input);
                 return;
@@ -574,10 +577,10 @@ namespace FaxReply.UI
 
         private bool SetMenuString()
         {
-            Menu_File_Exit.Header = Configurator.Wording.GetWording("MN00000");         // Menu > File > Exit
-            Menu_Option.Header = Configurator.Wording.GetWording("MN00001");            // Menu > Option
-            Menu_Option_Version.Header = Configurator.Wording.GetWording("MN00002");    // Menu > Option > Version
-            Menu_Option_Help.Header = Configurator.Wording.GetWording("MN00003");       // Menu > Option > Help
+            Menu_File_Exit.Header = Configurator.Wording.GetWording(WordingID.MN_EXIT);         // Menu > File > Exit
+            Menu_Option.Header = Configurator.Wording.GetWording(WordingID.MN_HELP_H);            // Menu > Option
+            Menu_Option_Version.Header = Configurator.Wording.GetWording(WordingID.MN_VERSION);    // Menu > Option > Version
+            Menu_Option_Help.Header = Configurator.Wording.GetWording(WordingID.MN_HELP_TABLE_OF_CONTENTS);       // Menu > Option > Help
 
             return true;
         }
@@ -610,7 +613,7 @@ namespace FaxReply.UI
             // 保存確認ダイアログ表示
             if (dialog_show == true)
             {
-                MessageBoxResult result = new FaxReply.UI.Controls.Dialogs.AppDialog().ShowConfirmDialog(Configurator.Wording.GetWording("MSG05001"), Configurator.Wording.GetWording("MSG04004"));
+                MessageBoxResult result = new FaxReply.UI.Controls.Dialogs.AppDialog().ShowConfirmDialog(Configurator.Wording.GetWording(WordingID.MSG_CONFIRM_EDITED_IMAGE_EXIST), Configurator.Wording.GetWording(WordingID.MSG_DLG_TITLE_CONFIRM_APP_EXIT));
                 if (result == MessageBoxResult.No || result == MessageBoxResult.Cancel)
                 {
                     // 今回保存しなければ保存イベントを終了

@@ -164,11 +164,11 @@ namespace FaxReply.Configuration.App_Code
                 attrs = field.GetCustomAttributes(typeof(FieldInformationAttribute), false) as object[];
                 if (attrs.Length > 0)
                 {
-                    if ((attrs[0] as FieldInformationAttribute).DefineName.Equals("Name"))
+                    if ((attrs[0] as FieldInformationAttribute).DefineName.Equals(ConfigConstant.FI_DATA_FIELD_BASE_NAME))
                     {
                         nameField = field;
                     }
-                    else if ((attrs[0] as FieldInformationAttribute).DefineName.Equals("Data"))
+                    else if ((attrs[0] as FieldInformationAttribute).DefineName.Equals(ConfigConstant.FI_DATA_FIELD_BASE_DATA))
                     {
                         dataField = field;
                     }
@@ -198,11 +198,11 @@ namespace FaxReply.Configuration.App_Code
                 attrs = field.GetCustomAttributes(typeof(FieldInformationAttribute), false);
                 if (attrs.Length > 0)
                 {
-                    if ((attrs[0] as FieldInformationAttribute).DefineName.Equals("Name"))
+                    if ((attrs[0] as FieldInformationAttribute).DefineName.Equals(ConfigConstant.FI_TYPE_FIELD_BASE_NAME))
                     {
                         nameField = field;
                     }
-                    else if ((attrs[0] as FieldInformationAttribute).DefineName.Equals("Type"))
+                    else if ((attrs[0] as FieldInformationAttribute).DefineName.Equals(ConfigConstant.FI_TYPE_FIELD_BASE_TYPE))
                     {
                         typeField = field;
                     }

@@ -9,6 +9,7 @@ using System.Windows.Media.Imaging;
 using System.IO;
 using System.ComponentModel.Design;
 
+using FaxReply.App_Code;
 using FaxReply.UI.App_Code;
 using FaxReply.Configuration;
 using FaxReply.DataControl;
@@ -126,7 +127,7 @@ namespace FaxReply.UI.Controls
             #endregion
 
             Rect_Page_Separetor.Visibility = Visibility.Hidden;
-            Cb_All_Select.Content = Configurator.Wording.GetWording("TXB00018");
+            Cb_All_Select.Content = Configurator.Wording.GetWording(WordingID.TXB_SELECT_ALL);
         }
 
 

@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Windows;
+using FaxReply.App_Code;
 using FaxReply.Configuration;
 
 namespace FaxReply.UI.Controls.Dialogs
@@ -16,7 +17,7 @@ namespace FaxReply.UI.Controls.Dialogs
         {
             InitializeComponent();
 
-            Txt_Title.Text = Configurator.Wording.GetWording("TL00000");
+            Txt_Title.Text = Configurator.Wording.GetWording(WordingID.TL_APP_TITLE);
             Txt_Version.Text = "Version " + Assembly.GetExecutingAssembly().GetName().Version;
         }
 
