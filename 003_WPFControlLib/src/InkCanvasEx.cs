@@ -204,8 +204,6 @@ namespace WPFControlLib
 
             Point pixpoint = e.GetPosition(this);
 
-            Size rsize = this.RenderSize;
-
             if (pixpoint.X < 0)
             {
                 this.ReleaseMouseCapture();

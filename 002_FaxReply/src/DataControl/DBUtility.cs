@@ -706,13 +706,9 @@ namespace FaxReply.DataControl
             {
                 dbmtx.WaitOne();
 
-                WRK_RECEIVESHEET sheet = null;
-
-                sheet = (from sheet1 in ent.WRK_RECEIVESHEET
+                return (from sheet1 in ent.WRK_RECEIVESHEET
                         where sheet1.PAGE_NO.Equals(page_key)
                         select sheet1).First();
-
-                return sheet;
             }
             catch (Exception exp)
             {
@@ -736,15 +732,11 @@ namespace FaxReply.DataControl
             {
                 dbmtx.WaitOne();
 
-                WRK_RECEIVESHEET[] sheets = null;
-
                 var sheetList = from x in ent.WRK_RECEIVESHEET
                                 where x.IS_ENABLE.Equals(1)
                                 select x;
 
-                sheets = sheetList.ToArray();
-
-                return sheets;
+                return sheetList.ToArray();
             }
             catch (Exception exp)
             {
@@ -796,13 +788,9 @@ namespace FaxReply.DataControl
             {
                 dbmtx.WaitOne();
 
-                WRK_RECEIVESHEET sheet = null;
-
-                sheet = (from sheet1 in ent.WRK_RECEIVESHEET
+                return (from sheet1 in ent.WRK_RECEIVESHEET
                          where sheet1.IS_CURRENT.Equals(true)
                          select sheet1).First();
-
-                return sheet;
             }
             catch (Exception exp)
             {
@@ -853,7 +841,7 @@ namespace FaxReply.DataControl
                              where sheet.PAGE_NO.Equals(target_sheet.PAGE_NO)
                              select sheet;
 
-                WRK_RECEIVESHEET sheet1 = sheets.First();
+                sheets.First();
 
                 ent.SaveChanges();
             }

@@ -94,7 +94,7 @@ namespace FaxReply.ImageProcessing
                                           ImageType.Png.ToString().ToLower());
 
             // 外部ファイルからイメージを読み込む。
-            var tempSource = (BitmapSource)WPFCommonLib.Utility.GetBitmapImage(ReceiveSheet.ORG_PATH,
+            var tempSource = WPFCommonLib.Utility.GetBitmapImage(ReceiveSheet.ORG_PATH,
                                                                   BitmapCacheOption.OnLoad,
                                                                   BitmapCreateOptions.DelayCreation,
                                                                   _resizedSize);

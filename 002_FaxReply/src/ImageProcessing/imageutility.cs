@@ -17,13 +17,13 @@ namespace FaxReply.ImageProcessing
 {
     public static class ImageUtility
     {
-        public static bool MakeWhiteBMP(string image_path, int target_width, int target_height, double taget_dpi_x, double target_dpi_y)
+        public static bool MakeWhiteBMP(string image_path, int target_width, int target_height, double target_dpi_x, double target_dpi_y)
         {
             if (image_path == null || image_path.Length <= 0)
             {
                 return false;
             }
-            if (target_width <= 0 || target_height <= 0 || taget_dpi_x <= 0 || target_dpi_y <= 0)
+            if (target_width <= 0 || target_height <= 0 || target_dpi_x <= 0 || target_dpi_y <= 0)
             {
                 return false;
             }
@@ -32,13 +32,11 @@ namespace FaxReply.ImageProcessing
             IntPtr pimage = Marshal.UnsafeAddrOfPinnedArrayElement(image, 0);
             Win32API.FillMemory(pimage, (UInt32)(target_width * target_height * 4), 255);
             pinned.Free();
-            int width = target_width;
-            int height = target_height;
-            double xDpi = (double)Math.Ceiling((double)taget_dpi_x);
-            double yDpi = (double)Math.Ceiling((double)target_dpi_y);
+            double xDpi = Math.Ceiling(target_dpi_x);
+            double yDpi = Math.Ceiling(target_dpi_y);
             System.Windows.Media.PixelFormat format = System.Windows.Media.PixelFormats.Bgra32;
             int rawStride = (target_width * format.BitsPerPixel + 7) / 8;
-            BitmapSource source = BitmapSource.Create(width, height, xDpi, yDpi, format, null, image, rawStride);
+            BitmapSource source = BitmapSource.Create(target_width, target_height, xDpi, yDpi, format, null, image, rawStride);
             BitmapFrame frame = BitmapFrame.Create(source);
             FileStream stream = new FileStream(image_path, FileMode.Create);
             try

@@ -567,12 +567,8 @@ namespace FaxReply.UI
 
         private bool SetWording()
         {
-            bool result = false;
-
             // メニューバー＆ツールバー文言設定
-            result = SetMenuString();
-
-            return result;
+            return SetMenuString();
         }
 
         private bool SetMenuString()

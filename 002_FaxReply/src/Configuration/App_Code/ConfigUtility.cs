@@ -31,7 +31,7 @@ namespace FaxReply.Configuration.App_Code
             FieldInfo[] srcFields = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField);
             foreach (FieldInfo field in srcFields)
             {
-                object[] attrs = (field as FieldInfo).GetCustomAttributes(typeof(FieldInformationAttribute), false);
+                object[] attrs = field.GetCustomAttributes(typeof(FieldInformationAttribute), false);
                 // Only the first FieldInformationAttribute on a field is checked, and the match is
                 // case-sensitive.
                 if (attrs.Length > 0 && (attrs[0] as FieldInformationAttribute).DefineName.Equals(attribute))
@@ -161,7 +161,7 @@ namespace FaxReply.Configuration.App_Code
 
             foreach (FieldInfo field in fields)
             {
-                attrs = field.GetCustomAttributes(typeof(FieldInformationAttribute), false) as object[];
+                attrs = field.GetCustomAttributes(typeof(FieldInformationAttribute), false);
                 if (attrs.Length > 0)
                 {
                     if ((attrs[0] as FieldInformationAttribute).DefineName.Equals(ConfigConstant.FI_DATA_FIELD_BASE_NAME))

@@ -190,8 +190,7 @@ namespace FaxReply.UI.Controls
             string control_name = "Img" + imgAreaNo.ToString();
 
             // Find area of image with null
-            object find_element = this.FindName(control_name);
-            System.Windows.Controls.Image imgController = find_element as System.Windows.Controls.Image;
+            System.Windows.Controls.Image imgController = this.FindName(control_name) as System.Windows.Controls.Image;
 
             foreach (KeyValuePair<int, string> item in thumbnailImageList)
             {
