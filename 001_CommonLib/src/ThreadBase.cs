@@ -134,7 +134,7 @@ namespace CommonLib
                     {
                         break;
                     }
-                    this.OnStoping();
+                    this.OnStopping();
                 }
             }
         }
@@ -172,7 +172,7 @@ namespace CommonLib
         /// スレッド停止途中処理の実体
         /// 派生クラスで上書きして使用する
         /// </summary>
-        protected virtual void OnStoping()
+        protected virtual void OnStopping()
         {
             return;
         }

@@ -86,7 +86,7 @@ namespace FaxReply.App_Code
                     break;
 
                 case ID.NotExistIndicatedDocument:
-                    this.GetCriticalErrorWording(WordingID.MSG_ERR_NOT_EXIST_INDICATED_DOCUMET, WordingID.MSG_ERR_FAILED_TO_DOWNLOAD, ref caption, ref message);
+                    this.GetCriticalErrorWording(WordingID.MSG_ERR_NOT_EXIST_INDICATED_DOCUMENT, WordingID.MSG_ERR_FAILED_TO_DOWNLOAD, ref caption, ref message);
                     break;
 
                 case ID.CommunicationError:

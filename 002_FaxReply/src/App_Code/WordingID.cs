@@ -84,7 +84,7 @@ namespace FaxReply.App_Code {
         // テキスト：[アプリケーションタイトル]
         public const string TL_APP_TITLE = "TL00000";
         // テキスト：[解像度][サイズ]
-        public const string TL_SIZE_RESOLSION = "TL00001";
+        public const string TL_SIZE_RESOLUTION = "TL00001";
 
         /// <summary>
         /// コンボボックス
@@ -106,7 +106,7 @@ namespace FaxReply.App_Code {
         // コンボボックス：白
         public const string CMB_WHITE = "CMB00007";
         // コンボボックス：透明
-        public const string CMB_TRANSEPARENT = "CMB00008";
+        public const string CMB_TRANSPARENT = "CMB00008";
         // コンボボックス：標準
         public const string CMB_NORMAL = "CMB00009";
         // コンボボックス：Bold
@@ -161,7 +161,7 @@ namespace FaxReply.App_Code {
         // メッセージ：編集ファイル保存失敗
         public const string MSG_ERR_FAILED_TO_SAVE_EDITED_IMAGE = "MSG03012";
         // メッセージ：不正な帳票情報
-        public const string MSG_ERR_NOT_EXIST_INDICATED_DOCUMET = "MSG03013";
+        public const string MSG_ERR_NOT_EXIST_INDICATED_DOCUMENT = "MSG03013";
         // メッセージ：通信エラー
         public const string MSG_ERR_COMMUNICATION = "MSG03014";
         // メッセージ：ファイル名重複

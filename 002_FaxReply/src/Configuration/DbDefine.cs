@@ -174,7 +174,7 @@ namespace FaxReply.Configuration
             
             public string CHARACTER_MAXIMUM_LENGTH { get; private set; }
             
-            public string CAHRACTER_OCTET_LENGTH { get; private set; }
+            public string CHARACTER_OCTET_LENGTH { get; private set; }
             
             public string NUMERIC_PRECISION { get; private set; }
             
@@ -182,11 +182,11 @@ namespace FaxReply.Configuration
             
             public string DATETIME_PRECISION { get; private set; }
             
-            public string CARACTER_SET_CATALOG { get; private set; }
+            public string CHARACTER_SET_CATALOG { get; private set; }
             
-            public string CARACTER_SET_SCHEMA { get; private set; }
+            public string CHARACTER_SET_SCHEMA { get; private set; }
             
-            public string CARACTER_SET_NAME { get; private set; }
+            public string CHARACTER_SET_NAME { get; private set; }
             
             public string COLLATION_CATALOG { get; private set; }
             

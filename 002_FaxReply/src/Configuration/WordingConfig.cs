@@ -164,12 +164,12 @@ namespace FaxReply.Configuration
             var builder = new System.Text.StringBuilder();
             // Only the argument is trimmed, so a stored ID with surrounding spaces never matches;
             // id must not be null, or Trim throws when the query runs.
-            var div = from word in this.wordingSet.Tables[0].AsEnumerable()
+            var bodies = from word in this.wordingSet.Tables[0].AsEnumerable()
                       where word[this.id.Name].ToString().Equals(id.Trim())
                       orderby word[this.id.Name]
                       select word[this.body.Name].ToString();
 
-            foreach (var message in div)
+            foreach (var message in bodies)
             {
                 // The separators are the literal text backslash-r and backslash-n, not control
                 // characters, and the combined pair is listed first so it counts as one break; for

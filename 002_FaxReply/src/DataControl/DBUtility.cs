@@ -1057,11 +1057,11 @@ namespace FaxReply.DataControl
             {
                 dbmtx.WaitOne();
 
-                var pagesi = from x in ent.WRK_RECEIVESHEET
+                var sheets = from x in ent.WRK_RECEIVESHEET
                              where x.PAGE_NO == pageNo || x.IS_CURRENT == true
                              select x;
 
-                foreach (WRK_RECEIVESHEET sheet in pagesi)
+                foreach (WRK_RECEIVESHEET sheet in sheets)
                 {
                     if (sheet.PAGE_NO == pageNo && sheet.IS_CURRENT)
                     {
@@ -1178,16 +1178,16 @@ namespace FaxReply.DataControl
                              where x.IS_THUMBNAIL_TOP == true
                              select x;
 
-                int a = -1;
+                int topPageNo = -1;
 
                 foreach (WRK_RECEIVESHEET sheet in sheets)
                 {
                     // Retaining a value.
 
-                    a = sheet.PAGE_NO;
+                    topPageNo = sheet.PAGE_NO;
                 }
 
-                return a;
+                return topPageNo;
             }
             catch (Exception exp)
             {

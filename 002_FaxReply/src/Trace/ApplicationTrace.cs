@@ -231,17 +231,17 @@ namespace FaxReply.Trace
         /// </summary>
         /// <param name="location">ログファイルの保存フォルダのフルパス</param>
         /// <param name="baseName">ログファイル名</param>
-        /// <param name="extention">ログファイル拡張子</param>
+        /// <param name="extension">ログファイル拡張子</param>
         /// <returns>
         /// ログファイルの削除に成功した場合はtrue、
         /// ログファイルの削除がファイル使用中などにより失敗した場合はfalse。
         /// </returns>
-        private static bool DeleteLogFiles(string location, string baseName, string extention)
+        private static bool DeleteLogFiles(string location, string baseName, string extension)
         {
             string[] files = null;
             try
             {
-                files = Directory.GetFiles(location, baseName + "*" + extention);
+                files = Directory.GetFiles(location, baseName + "*" + extension);
 
                 if (files != null && files.Count() > Constant.DEFAULT_LOG_FILE_MAX_NUM)
                 {
@@ -255,7 +255,7 @@ namespace FaxReply.Trace
                     IEnumerable<string> sortedFiles = files.OrderBy(logFile => logFile);
                     foreach (string file in sortedFiles)
                     {
-                        if (file.Contains(baseName + extention))
+                        if (file.Contains(baseName + extension))
                         {
                             cnt++;
                         }
@@ -285,14 +285,14 @@ namespace FaxReply.Trace
         /// </summary>
         /// <param name="location">ログファイルの保存フォルダのフルパス</param>
         /// <param name="baseName">ログファイル名</param>
-        /// <param name="extention">ログファイル拡張子</param>
+        /// <param name="extension">ログファイル拡張子</param>
         /// <returns>
         /// ログファイルのファイル名変更に成功した場合はtrue、
         /// ログファイルのファイル名変更がファイル使用中などにより失敗した場合はfalse、
         /// ログファイルが指定したサイズを超えていない場合はtrue</returns>
-        private static bool RenameLogFile(string location, string baseName, string extention)
+        private static bool RenameLogFile(string location, string baseName, string extension)
         {
-            string logFilePath = location + baseName + extention;
+            string logFilePath = location + baseName + extension;
             if (File.Exists(logFilePath))
             {
                 FileStream fs = null;
@@ -311,7 +311,7 @@ namespace FaxReply.Trace
                         //　ファイルが開けて、既定のサイズを超えていた場合、リネームを行います。
                         fs.Close();
                         fs = null;
-                        File.Move(logFilePath, location + baseName + System.DateTime.Now.ToString("yyyyMMddHHmmss") + extention);
+                        File.Move(logFilePath, location + baseName + System.DateTime.Now.ToString("yyyyMMddHHmmss") + extension);
                     }
                 }
                 catch

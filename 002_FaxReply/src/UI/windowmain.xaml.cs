@@ -161,7 +161,7 @@ namespace FaxReply.UI
             if (insert_file.Length <= 0 || insert_file[0].Length <= 0)
             {
                 Trace.ApplicationTrace.Write(TraceConstant.FAILED_TO_SEARCH_DOWNLOAD_DOCUMENT);
-                this.RaiseAppCliticalErrorEvent();
+                this.RaiseAppCriticalErrorEvent();
                 return false;
             }
 
@@ -287,7 +287,7 @@ namespace FaxReply.UI
             {
                 string argsLog = string.Format("filePath:null or count 0");
                 Trace.ApplicationTrace.WriteAbnormalArgs(System.Reflection.MethodInfo.GetCurrentMethod().ToString(), argsLog);
-                this.RaiseAppCliticalErrorEvent();
+                this.RaiseAppCriticalErrorEvent();
                 return false;
             }
 
@@ -313,7 +313,7 @@ namespace FaxReply.UI
                 {
                     string argsLog = string.Format("receiveSheets:null or count 0");
                     Trace.ApplicationTrace.WriteAbnormalArgs(System.Reflection.MethodInfo.GetCurrentMethod().ToString(), argsLog);
-                    this.RaiseAppCliticalErrorEvent();
+                    this.RaiseAppCriticalErrorEvent();
                 }), DispatcherPriority.Input);
                 return;
             }
@@ -327,7 +327,7 @@ namespace FaxReply.UI
                         {
                             string argsLog = string.Format("receiveSheets:thumbnail path is null");
                             Trace.ApplicationTrace.WriteAbnormalArgs(System.Reflection.MethodInfo.GetCurrentMethod().ToString(), argsLog);
-                            this.RaiseAppCliticalErrorEvent();
+                            this.RaiseAppCriticalErrorEvent();
                         }), DispatcherPriority.Input);
                         return;
                     }
@@ -338,7 +338,7 @@ namespace FaxReply.UI
                 this.Dispatcher.BeginInvoke((Action)(() =>
                 {
                     Trace.ApplicationTrace.Write(TraceConstant.FAILED_TO_INITIALIZE_DB);
-                    this.RaiseAppCliticalErrorEvent();
+                    this.RaiseAppCriticalErrorEvent();
                 }), DispatcherPriority.Input);
                 return;
             }
@@ -364,7 +364,7 @@ namespace FaxReply.UI
             {
                 argsLog = string.Format("receiveSheets:null or count 0");
                 Trace.ApplicationTrace.WriteAbnormalArgs(System.Reflection.MethodInfo.GetCurrentMethod().ToString(), argsLog);
-                this.RaiseAppCliticalErrorEvent();
+                this.RaiseAppCriticalErrorEvent();
                 return false;
             }
 
@@ -376,7 +376,7 @@ namespace FaxReply.UI
                 if (wait_ms > 30 * 1000)
                 {
                     Trace.ApplicationTrace.Write(System.Diagnostics.TraceEventType.Critical, " Time out : init db");
-                    this.RaiseAppCliticalErrorEvent();
+                    this.RaiseAppCriticalErrorEvent();
                     return false;
                 }
             }
@@ -388,13 +388,13 @@ namespace FaxReply.UI
             catch (Exception ex)
             {
                 Trace.ApplicationTrace.Write(System.Diagnostics.TraceEventType.Critical, ex);
-                this.RaiseAppCliticalErrorEvent();
+                this.RaiseAppCriticalErrorEvent();
                 return false;
             }
 
             if (DBUtility.CreateEntity() != true)
             {
-                this.RaiseAppCliticalErrorEvent();
+                this.RaiseAppCriticalErrorEvent();
                 return false;
             }
 
@@ -418,7 +418,7 @@ namespace FaxReply.UI
                 this.Dispatcher.BeginInvoke((Action)(() =>
                 {
                     Trace.ApplicationTrace.WriteAbnormalArgs(System.Reflection.MethodInfo.GetCurrentMethod().ToString(), args_log);
-                    this.RaiseAppCliticalErrorEvent();
+                    this.RaiseAppCriticalErrorEvent();
                 }), DispatcherPriority.Input);
                 return;
             }
@@ -430,13 +430,13 @@ namespace FaxReply.UI
             this.Dispatcher.BeginInvoke((Action)(() =>
             {
                 string[] faxSheetPaths = Directory.GetFiles(dir, string.Format("*.{0}", ImageType.tif.ToString().ToLower()));
-                var seets = faxSheetPaths.Select(sheetPath =>
+                var sheets = faxSheetPaths.Select(sheetPath =>
                 {
                     Size pixelSize = WPFCommonLib.Utility.GetImageSize(sheetPath);
                     Size dpiSize = WPFCommonLib.Utility.GetImageResolution(sheetPath);
                     return WRK_RECEIVESHEET.CreateWRK_RECEIVESHEET(Array.FindIndex(faxSheetPaths, targetPath => sheetPath.Equals(targetPath)) + 1, sheetPath, sheetPath, (int)pixelSize.Width, (int)pixelSize.Height, dpiSize.Width, dpiSize.Height, 0, 0, 1, false, false, 1, false);
                 });
-                this._resizeControlThread = new FaxReply.ImageProcessing.ResizeControlThread(seets.ToArray(), FaxReply.App_Code.Constant.PATH_DEFAULT_PIC_WORK_FOLDER, new Size(600, 600), new Action<WRK_RECEIVESHEET[]>(this.ResizeControlThread_ResizeCompleted));
+                this._resizeControlThread = new FaxReply.ImageProcessing.ResizeControlThread(sheets.ToArray(), FaxReply.App_Code.Constant.PATH_DEFAULT_PIC_WORK_FOLDER, new Size(600, 600), new Action<WRK_RECEIVESHEET[]>(this.ResizeControlThread_ResizeCompleted));
                 this._resizeControlThread.Start();
             }), DispatcherPriority.Normal);
             
@@ -478,7 +478,7 @@ namespace FaxReply.UI
             RaiseEvent(args);
         }
 
-        private void RaiseAppCliticalErrorEvent()
+        private void RaiseAppCriticalErrorEvent()
         {
             FaxReply.UI.App_Code.AppCriticalErrorEventArgs args = new FaxReply.UI.App_Code.AppCriticalErrorEventArgs(WindowMain.AppCriticalErrorEvent, FaxReply.App_Code.CriticalError.ID.SystemError);
             // イベント発生 (InitializeDB はリサイズのスレッドからも呼ばれるため、UI スレッドで発生させる)

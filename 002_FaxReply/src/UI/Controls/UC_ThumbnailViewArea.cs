@@ -462,7 +462,7 @@ namespace FaxReply.UI.Controls
                 }
                 else
                 {
-                    UnhilightingCurrentImageBorder(0);
+                    UnhighlightingCurrentImageBorder(0);
                 }
             }
 
@@ -492,7 +492,7 @@ namespace FaxReply.UI.Controls
                 }
                 else
                 {
-                    UnhilightingCurrentImageBorder(1);
+                    UnhighlightingCurrentImageBorder(1);
                 }
             }
             else
@@ -531,7 +531,7 @@ namespace FaxReply.UI.Controls
                 }
                 else
                 {
-                    UnhilightingCurrentImageBorder(2);
+                    UnhighlightingCurrentImageBorder(2);
                 }
             }
             else
@@ -555,10 +555,10 @@ namespace FaxReply.UI.Controls
         {
             List<int> pageNoList = DBUtility.GetEnablePageNoList();
             int pageNo = DBUtility.GetCurrentThumbnailViewTopPageNo();
-            int indexOfNumberTwo = pageNoList.ElementAt(pageNoList.IndexOf(pageNo) + 1);
+            int secondPageNo = pageNoList.ElementAt(pageNoList.IndexOf(pageNo) + 1);
 
             //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応Start
-            ImageAreaMouseEnter(indexOfNumberTwo);
+            ImageAreaMouseEnter(secondPageNo);
             //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応End
         }
         void Img2_MouseUp(object sender, MouseButtonEventArgs e)
@@ -566,14 +566,14 @@ namespace FaxReply.UI.Controls
             List<int> pageNoList = DBUtility.GetEnablePageNoList();
             int pageNo = DBUtility.GetCurrentThumbnailViewTopPageNo();
 
-            int indexEqualTwo = pageNoList.ElementAt(pageNoList.IndexOf(pageNo) + 2);
+            int thirdPageNo = pageNoList.ElementAt(pageNoList.IndexOf(pageNo) + 2);
 
             //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応Start
-            ImageAreaMouseEnter(indexEqualTwo);
+            ImageAreaMouseEnter(thirdPageNo);
             //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応End
         }
 
-        private void UnhilightingCurrentImageBorder(int unhighlight_index)
+        private void UnhighlightingCurrentImageBorder(int unhighlight_index)
         {
             string canvas_control_name = "";
             if (unhighlight_index >= 0 && unhighlight_index <= 2)
@@ -864,7 +864,7 @@ namespace FaxReply.UI.Controls
                 }
                 else
                 {
-                    this.UnhilightingCurrentImageBorder(i);
+                    this.UnhighlightingCurrentImageBorder(i);
                 }
             }
         }
