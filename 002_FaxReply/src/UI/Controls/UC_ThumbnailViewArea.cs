@@ -40,7 +40,6 @@ namespace FaxReply.UI.Controls
             remove { this.RemoveHandler(RotateImageSelectedEvent, value); }
         }
 
-        //SEKKEI_No.08_No.145_検証課題管理台帳No.472対応Start
         public enum RotateDirectionKind
         {
             Appear,
@@ -59,7 +58,6 @@ namespace FaxReply.UI.Controls
             get { return (RotateDirectionKind)GetValue(RotateDirectionProperty); }
             set { SetValue(RotateDirectionProperty, value); }
         }
-        //SEKKEI_No.08_No.145_検証課題管理台帳No.472対応End
 
         #endregion
 
@@ -121,7 +119,6 @@ namespace FaxReply.UI.Controls
             Txt_Left_Case.Visibility = Visibility.Hidden;
             Txt_Right_Case.Visibility = Visibility.Hidden;
             
-            ///SEKKEI_No.08_No.146_検証課題管理台帳No.473対応
             #region Set Thumbnail Area Property
               setThumbAreaProperty();
             #endregion
@@ -138,14 +135,12 @@ namespace FaxReply.UI.Controls
         /// </summary>
         private void setThumbAreaProperty()
         {
-            //SEKKEI_No.08_No.146_検証課題管理台帳No.473対応Start
             for (int i = 0; i < _AREA_COUNT; i++)
             {
                 string tagName = "Img" + i;
 
                 object find_element = this.FindName(tagName);
             }
-            //SEKKEI_No.08_No.146_検証課題管理台帳No.473対応End
         }
 
         #endregion
@@ -203,9 +198,7 @@ namespace FaxReply.UI.Controls
             }
 
 
-            //SEKKEI_No.08_No.146_検証課題管理台帳No.473対応Start
             imgController.Visibility = Visibility.Visible;
-            //SEKKEI_No.08_No.146_検証課題管理台帳No.473対応End
 
             #endregion
 
@@ -387,7 +380,6 @@ namespace FaxReply.UI.Controls
         {
             List<int> pageNoList = DBUtility.GetEnablePageNoList();
 
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応Start
             // pageIndex : ThumbnailPageScrollDeltaで動いたときの最大値
             // pageNo    : 現実表示されている画像を指す
 
@@ -430,10 +422,7 @@ namespace FaxReply.UI.Controls
             }
 
             int pageNo = pageNoList.ElementAt(pageIndex);
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応End
-            //SEKKEI_No.08_No.146_検証課題管理台帳No.473対応Start
             if (!DBUtility.IsIndicatedPageEnable(pageNo)) return;
-            //SEKKEI_No.08_No.146_検証課題管理台帳No.473対応End
 
             DBUtility.SetCurrentThumbnailViewTopPageNo(pageNo);//サムネイルの一番最初が指すpageIndexを更新
 
@@ -547,9 +536,7 @@ namespace FaxReply.UI.Controls
 
         void Img0_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応Start
             ImageAreaMouseEnter(DBUtility.GetCurrentThumbnailViewTopPageNo());
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応End
         }
         void Img1_MouseUp(object sender, MouseButtonEventArgs e)
         {
@@ -557,9 +544,7 @@ namespace FaxReply.UI.Controls
             int pageNo = DBUtility.GetCurrentThumbnailViewTopPageNo();
             int secondPageNo = pageNoList.ElementAt(pageNoList.IndexOf(pageNo) + 1);
 
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応Start
             ImageAreaMouseEnter(secondPageNo);
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応End
         }
         void Img2_MouseUp(object sender, MouseButtonEventArgs e)
         {
@@ -568,9 +553,7 @@ namespace FaxReply.UI.Controls
 
             int thirdPageNo = pageNoList.ElementAt(pageNoList.IndexOf(pageNo) + 2);
 
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応Start
             ImageAreaMouseEnter(thirdPageNo);
-            //SEKKEI_No.08_No.152_検証課題管理台帳No.479対応End
         }
 
         private void UnhighlightingCurrentImageBorder(int unhighlight_index)
@@ -782,7 +765,6 @@ namespace FaxReply.UI.Controls
 
             List<KeyValuePair<int, bool>> imageEditedState = DBUtility.GetImageEditedStateWithPageNo();
 
-            /*************** サムネイルの並びによらずにちゃんと動くように書き換え 11/10 ***************/
             #region サムネイルの並びによらずにちゃんと動くように書き換える
             //最終ページのより+1のpageNoまで存在するように
             int index = DBUtility.GetIndicatedPageIndex(currentTopPageNo) - 1;
@@ -801,7 +783,6 @@ namespace FaxReply.UI.Controls
                 }
             }
             #endregion
-            /*************** サムネイルの並びによらずにちゃんと動くように書き換え 11/10 ***************/
         }
         #endregion
 
