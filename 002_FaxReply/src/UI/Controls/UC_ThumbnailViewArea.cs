@@ -772,7 +772,7 @@ namespace FaxReply.UI.Controls
             {
                 if (imageEditedState.ElementAt(i).Value == true)
                 {
-                    if ((imageEditedState.ElementAt(i).Key >= currentTopPageNo && i - index < 3 && i - index >= 0))//サムネイルに表示されるc編集中ページが0ページ目となるようIndexをもとめる
+                    if ((imageEditedState.ElementAt(i).Key >= currentTopPageNo && i - index < _AREA_COUNT && i - index >= 0))//サムネイルに表示されるc編集中ページが0ページ目となるようIndexをもとめる
                     {
                         string elementName = "ImgEdit" + (i - index).ToString();
 
