@@ -428,7 +428,7 @@ namespace FaxReply.DataControl
             return _dbFactory.CreateDataAdapter();
         }
 
-        public static Boolean SqlGetIndicateVal(long pageID, string rowName, ref string val)
+        public static Boolean SqlGetIndicateVal(long pageID, string columnName, ref string val)
         {
             StringBuilder sb = null;
 
@@ -437,7 +437,7 @@ namespace FaxReply.DataControl
                 sb = new StringBuilder(500);
 
                 sb.Append("SELECT [");
-                sb.Append(rowName.Replace("]", "]]"));
+                sb.Append(columnName.Replace("]", "]]"));
 
                 sb.Append("] FROM WRK_RECEIVESHEET WHERE PAGE_NO = @pageNo");
 
@@ -454,7 +454,7 @@ namespace FaxReply.DataControl
 
                     while (dr.Read())
                     {
-                        val = dr[rowName].ToString();
+                        val = dr[columnName].ToString();
                     }
 
                     dr.Close();
