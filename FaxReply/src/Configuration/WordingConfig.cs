@@ -77,9 +77,10 @@ namespace FaxReply.Configuration
             // loaded earlier stay available.
             lock (this.lockObject)
             {
+                var path = string.Format(ConfigConstant.RESOURCES_PATH, Configurator.App.Language.Data) + this.wordingFileName;
+
                 //必要なファイルがフォルダ内に見つからなければ....
-                if (false == System.IO.File.Exists(
-                    string.Format(ConfigConstant.RESOURCES_PATH, Configurator.App.Language.Data) + this.wordingFileName))
+                if (false == System.IO.File.Exists(path))
                 {
                     //処理を抜ける。
                     return false;
@@ -89,8 +90,7 @@ namespace FaxReply.Configuration
                 this.InitWordingSet();
 
                 //ファイルの復元処理を行う。
-                var rst = this.ReadXml(this.wordingSet,
-                    string.Format(ConfigConstant.RESOURCES_PATH, Configurator.App.Language.Data) + this.wordingFileName);
+                var rst = this.ReadXml(this.wordingSet, path);
 
                 //処理結果を返す。
                 return rst;

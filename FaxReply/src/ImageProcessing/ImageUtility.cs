@@ -38,17 +38,11 @@ namespace FaxReply.ImageProcessing
             int rawStride = (target_width * format.BitsPerPixel + 7) / 8;
             BitmapSource source = BitmapSource.Create(target_width, target_height, xDpi, yDpi, format, null, image, rawStride);
             BitmapFrame frame = BitmapFrame.Create(source);
-            FileStream stream = new FileStream(image_path, FileMode.Create);
-            try
+            using (FileStream stream = new FileStream(image_path, FileMode.Create))
             {
                 BmpBitmapEncoder encoder = new BmpBitmapEncoder();
                 encoder.Frames.Add(frame);
                 encoder.Save(stream);
-            }
-            finally
-            {
-                stream.Close();
-                stream.Dispose();
             }
             return true;
         }

@@ -95,9 +95,9 @@ namespace FaxReply.ImageProcessing
 
             // 外部ファイルからイメージを読み込む。
             var tempSource = WPFCommonLib.Utility.GetBitmapImage(ReceiveSheet.ORG_PATH,
-                                                                  BitmapCacheOption.OnLoad,
-                                                                  BitmapCreateOptions.DelayCreation,
-                                                                  _resizedSize);
+                                                                 BitmapCacheOption.OnLoad,
+                                                                 BitmapCreateOptions.DelayCreation,
+                                                                 _resizedSize);
 
             // Pixel format を Bgr24 に変換しておく
             var wbmp = WPFCommonLib.Utility.GetConvertedBitmap(tempSource, System.Windows.Media.PixelFormats.Bgr24);
