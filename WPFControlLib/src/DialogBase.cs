@@ -85,8 +85,17 @@ namespace WPFControlLib
                 {
                     _targetlanguage = value;
                     // 使用言語の変更が行われた場合、リソースディクショナリをリロードし、言語を変更する
-                    ResourceDictionary.Source = new Uri(string.Format(Constant.RESOURCE_DICTIONARY_PATH, Utility.IsNullOrEmptyWithTrim(_targetlanguage) ? "ja-JP" : _targetlanguage));
+                    ResourceDictionary.Source = new Uri(string.Format(Constant.RESOURCE_DICTIONARY_PATH, ResourceLanguage));
                 }
+            }
+        }
+
+        /// <summary>リソースを読む言語 (ターゲット言語が未設定なら ja-JP)</summary>
+        protected string ResourceLanguage
+        {
+            get
+            {
+                return Utility.IsNullOrEmptyWithTrim(_targetlanguage) ? "ja-JP" : _targetlanguage;
             }
         }
 

@@ -224,7 +224,6 @@ namespace WPFControlLib
             {
                 //描画する
                 string imgStrKey = null;
-                string language = Utility.IsNullOrEmptyWithTrim(TargetLanguage) ? "ja-JP" : TargetLanguage;
                 StreamResourceInfo imgStream;
                 switch (image)
                 {
@@ -235,19 +234,19 @@ namespace WPFControlLib
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Center;
                         break;
                     case DialogImage.Information:
-                        imgStrKey = String.Format(_RESKEY_MSGDLG_INFO_IMG, language);
+                        imgStrKey = String.Format(_RESKEY_MSGDLG_INFO_IMG, ResourceLanguage);
                         this.TxtTitle.Background = this.ResourceDictionary[_RESKEY_MSGDLG_BRUSH_INFO] as Brush;
                         this.ImageDialog.Visibility = Visibility.Visible;
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Right;
                         break;
                     case DialogImage.Warning:
-                        imgStrKey = String.Format(_RESKEY_MSGDLG_WARNING_IMG, language);
+                        imgStrKey = String.Format(_RESKEY_MSGDLG_WARNING_IMG, ResourceLanguage);
                         this.TxtTitle.Background = this.ResourceDictionary[_RESKEY_MSGDLG_BRUSH_WARNING] as Brush;
                         this.ImageDialog.Visibility = Visibility.Visible;
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Right;
                         break;
                     case DialogImage.Error:
-                        imgStrKey = String.Format(_RESKEY_MSGDLG_ERROR_IMG, language);
+                        imgStrKey = String.Format(_RESKEY_MSGDLG_ERROR_IMG, ResourceLanguage);
                         this.TxtTitle.Background = this.ResourceDictionary[_RESKEY_MSGDLG_BRUSH_ERROR] as Brush;
                         this.ImageDialog.Visibility = Visibility.Visible;
                         this.TxtTitle.HorizontalAlignment = HorizontalAlignment.Right;
@@ -258,11 +257,16 @@ namespace WPFControlLib
                 {
                     imgStream = Application.GetResourceStream(new System.Uri(imgStrKey, UriKind.Absolute));
 
-                    this.ImageDialog.Source = (imgStream != null) ?
-                                            BitmapFrame.Create(imgStream.Stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad).Decoder.Frames[0] : null;
                     if (imgStream != null)
                     {
-                        imgStream.Stream.Dispose();
+                        using (imgStream.Stream)
+                        {
+                            this.ImageDialog.Source = BitmapFrame.Create(imgStream.Stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad).Decoder.Frames[0];
+                        }
+                    }
+                    else
+                    {
+                        this.ImageDialog.Source = null;
                     }
                 }
             }

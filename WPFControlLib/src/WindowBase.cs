@@ -213,29 +213,32 @@ namespace WPFControlLib
             if (msg == WM_SIZING)// WM_SIZING
             {
                 RECT rc = (RECT)Marshal.PtrToStructure(lParam, typeof(RECT));
+                // ドラッグ中の矩形の横幅・高さから、縦横比を保つ高さ・横幅を求める
+                int ratioHeight = (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
+                int ratioWidth = (int)(widthRatio * (rc.Bottom - rc.Top) / heightRatio);
                 switch (wParam.ToInt32())
                 {
                     case WMSZ_LEFT:
                     case WMSZ_RIGHT:
                         //左・右 ドラック時は下に伸ばす フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
+                        rc.Bottom = rc.Top + ratioHeight;
                         break;
                     case WMSZ_TOP:
                     case WMSZ_BOTTOM:
                         //上・下 ドラック時は右に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Right = rc.Left + (int)(widthRatio * (rc.Bottom - rc.Top) / heightRatio);
+                        rc.Right = rc.Left + ratioWidth;
                         break;
                     case 8://右下　ドラック時は下に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
+                        rc.Bottom = rc.Top + ratioHeight;
                         break;
                     case 7://左下　ドラック時は下に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
+                        rc.Bottom = rc.Top + ratioHeight;
                         break;
                     case 4://左上　ドラック時は左に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Left = rc.Right - (int)(widthRatio * (rc.Bottom - rc.Top) / heightRatio);
+                        rc.Left = rc.Right - ratioWidth;
                         break;
                     case 5://右上　ドラック時は下に伸ばす　フォーム横幅/フォーム高さ = ウィンドウ横幅/ウィンドウ高さ
-                        rc.Bottom = rc.Top + (int)(heightRatio * (rc.Right - rc.Left) / widthRatio);
+                        rc.Bottom = rc.Top + ratioHeight;
                         break;
                 }
                 // 変更した値を反映
